@@ -35,6 +35,7 @@ namespace Ultrasupermegablaster
         // Methode--------------------
         public void MoveBullet()
         {
+            // No bounds check here, so a bullet can leave the field.
             // Moves one Speed step per call along a single axis, so bullets never travel
             // diagonally.
             switch (_direction)

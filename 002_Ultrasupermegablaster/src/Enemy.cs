@@ -8,6 +8,9 @@ namespace Ultrasupermegablaster
     internal class Enemy : GameFigure
     {
         // Eigenschaften--------------
+        /// <summary>
+        /// No lower bound is kept, so Health can go below zero.
+        /// </summary>
         public int Health { get; set; } = 3;
 
 

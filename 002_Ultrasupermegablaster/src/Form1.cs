@@ -54,6 +54,9 @@ namespace Ultrasupermegablaster
 
 
         // Konstanten
+        /// <summary>
+        /// Static, so all figures share a single field size.
+        /// </summary>
         public static int GameHeight = 990;
         /// <summary>
         /// Fixed play-field size used for all placement; the maximized window may differ, so

@@ -9,6 +9,10 @@ namespace Ultrasupermegablaster
     internal class GameFigure
     {
         // Eigenschaften--------------
+        /// <summary>
+        /// Position is read and written through Shape's Top and Left, so Shape must be set before
+        /// any move.
+        /// </summary>
         public Panel Shape { get; set; }
         /// <summary>
         /// Default step of 5 pixels; Bullet and the speed power-up override it.

@@ -25,6 +25,7 @@ namespace Ultrasupermegablaster
 
         /// <summary>
         /// Spielerbewegung, Hindernisprüfung,
+        /// Screen coordinates grow downward, so Up lowers Top and Left lowers Left.
         /// </summary>
         /// <param name="direction"></param>
         /// <param name="playerNr"></param>
@@ -32,6 +33,7 @@ namespace Ultrasupermegablaster
         /// <param name="enemies"></param>
         public void MovePlayer(Direction direction, int playerNr, List<Panel> obstacles, List<Enemy> enemies)
         {
+            // Speed is read once here, so one move is a single step of Speed pixels.
             int moveSpeed = Speed;
             // The speed power-up doubles the default step from 5 to 10 pixels.
             if (IsSpeedActive)  moveSpeed = 10;

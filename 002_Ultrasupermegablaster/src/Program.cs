@@ -16,6 +16,7 @@ namespace Ultrasupermegablaster
         {
             // To customize application configuration such as set high DPI settings or default font,
             // see https://aka.ms/applicationconfiguration.
+            // Initialization must run before the form is created so its settings apply.
             ApplicationConfiguration.Initialize();
             // Blocks until the game window is closed.
             Application.Run(new Form1());
