@@ -271,7 +271,7 @@ namespace Ultrasupermegablaster
                 foreach (Panel obstacle in obstacles)
                 {
                     // DeleteBullet can run several times for one bullet in one tick; removing an
-                    // absent control or list item does nothing.
+                    // absent control or list item, or disposing a shape again, does nothing.
                     if (bullet.Shape.Bounds.IntersectsWith(obstacle.Bounds)) { DeleteBullet(bullet); }
                 }
 
@@ -297,6 +297,7 @@ namespace Ultrasupermegablaster
                         {
                             Controls.Remove(en.Shape);
                             enemies.Remove(en);
+                            en.Shape.Dispose();
 
                             // The kill goes to the player whose half the bullet is on, not
                             // necessarily its shooter.
@@ -325,6 +326,7 @@ namespace Ultrasupermegablaster
         {
             Controls.Remove(bullet.Shape);
             bullets.Remove(bullet);
+            bullet.Shape.Dispose();
         }
 
 
