@@ -40,8 +40,8 @@ namespace Ultrasupermegablaster
         /// <summary>
         /// Seconds until the next item spawns, counted down by the one-second spawn timer.
         /// </summary>
-        private int _nextItemIn = 7;
-        private int _itemDurationRemaining = 5; // dauer steht fest
+        private int _nextItemIn = ITEM_SPAWN_INTERVAL;
+        private int _itemDurationRemaining = ITEM_DURATION; // dauer steht fest
 
 
         private List<Panel> obstaclesP1 = new List<Panel>();
@@ -633,7 +633,7 @@ namespace Ultrasupermegablaster
                         }
                         else
                         {
-                            portal.Left = GameWidth / 4 * 3 - 40; ;
+                            portal.Left = GameWidth / 4 * 3 - 40;
 
                             foreach (Panel block in obstaclesP2) Controls.Remove(block);
                             obstaclesP2.Clear();
